@@ -50,6 +50,7 @@ public class JobTests : IDisposable
         Frames(.1f);
     }
 
+    /// <summary>The newest component of type T: the active scene's, where objects kept by earlier tests have one too.</summary>
     static T Find<T>() where T : Object => Object.FindObjectsOfType<T>().Last();
 
     static int BuildIndex => SceneManager.GetActiveScene().buildIndex;
