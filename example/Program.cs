@@ -99,8 +99,8 @@ public static class Program
         if (o.tag == "Movil") return 'M';
         if (o.tag == "Player") return 'P';
         if (o.GetComponent<nextLevel>() != null) return '>';
-        if (o.GetComponent<enemy1Move>() != null) return o.GetComponent<enemy1Move>().horizontalMove ? 'H' : 'V';
-        if (o.GetComponent<enemy2Move>() != null) return (char)('0' + o.GetComponent<enemy2Move>().initialRotate);
+        if (o.GetComponent<enemy1Move>() is enemy1Move patrol) return patrol.horizontalMove ? 'H' : 'V';
+        if (o.GetComponent<enemy2Move>() is enemy2Move watch) return (char)('0' + watch.initialRotate);
         return ' ';
     }
 }
