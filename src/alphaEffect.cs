@@ -92,11 +92,11 @@ public class alphaEffect : MonoBehaviour
             alphaValue += Time.deltaTime * 500;
             Debug.Log(alphaValue + " es");
 
-            // Once the overlay is opaque the next scene loads; clamping keeps the byte cast from
-            // wrapping past 255.
+            // Once the overlay is opaque the next scene loads, or scene 0 after index 5; clamping
+            // keeps the byte cast from wrapping past 255.
             if (alphaValue > 255) {
                 alphaValue = 255;
-                SceneManager.LoadScene(indexLevel + 1);
+                SceneManager.LoadScene(indexLevel > 5 ? 0 : indexLevel + 1);
                 Debug.Log("LOAD");
             }
 

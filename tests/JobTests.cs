@@ -172,14 +172,13 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void PortalOfBuildIndex6ReturnsToTheMenuAfterTheFailedLoad()
+    public void PortalOfBuildIndex6ReturnsToTheMenu()
     {
         Load(6, "P", "P", "P", "P", "P", "P>");
         Step("Horizontal", 1);
-        Assert.Contains("build index 7 couldn't be loaded", log.ToString());
-        Assert.Equal(6, BuildIndex);
-        Frames(8);
+        Frames(3);
         Assert.Equal(0, BuildIndex);
+        Assert.DoesNotContain("couldn't be loaded", log.ToString());
     }
 
     [Fact]
