@@ -39,10 +39,7 @@ public class enemy1Move : MonoBehaviour
     private Vector3 finalPosition;
     private Vector3 directionVector;
     private Vector3 speed;
-    /// <summary>
-    /// Static, so the last enemy to start overwrites it for every instance.
-    /// </summary>
-    public static CharacterController characterController;
+    public CharacterController characterController;
 
     public Animator charAnimator;
     public GameObject Avatar;
@@ -93,11 +90,7 @@ public class enemy1Move : MonoBehaviour
             }
             else
             {
-                // Snapping to the exact tile only happens when no input axis is held.
-                if (!movilAttach && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0)
-                {
-                    transform.position = finalPosition;
-                }
+                transform.position = finalPosition;
                 moving = false;
                 canMove = true;
             }

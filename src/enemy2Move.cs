@@ -45,7 +45,7 @@ public class enemy2Move : MonoBehaviour
     private Vector3 finalPosition;
     private Vector3 directionVector;
     private Vector3 speed;
-    public static CharacterController characterController;
+    public CharacterController characterController;
 
     public Animator charAnimator;
     public GameObject Avatar;
@@ -180,10 +180,7 @@ public class enemy2Move : MonoBehaviour
             }
             else
             {
-                if (!movilAttach && Input.GetAxis("Vertical") == 0 && Input.GetAxis("Horizontal") == 0)
-                {
-                    transform.position = finalPosition;
-                }
+                transform.position = finalPosition;
                 moving = false;
                 canMove = true;
                 Debug.Log("StopMoving");

@@ -108,17 +108,8 @@ public class playerMovement : MonoBehaviour {
                                                                     // en la dirección que haya sido pulsado
             } else {                                                // Si el tiempo de movimiento llega a 1, quiza ocurre varias de las
                                                                     // siguientes circunstancias. 
-                if (!movilAttach                                    //sin estar atado a un  movil
-                    && Input.GetAxis("Vertical") == 0                // Sin estar tocando la tecla w/s en este caso
-                    && Input.GetAxis("Horizontal")==0) {             // y sin estar haciendo movimientos en horizontal
-                    // The snap to finalPosition only happens when not dragging and no axis is
-                    // held. With a key held, the accumulated Translate stays as is, so small
-                    // overshoots can build up across chained steps.
-                    transform.position = finalPosition;             // En este caso de que la condicion del if se cumpla, el personaje
-                                                                    // tomaria la posicion final de tipo Vector3.
-                }
-                // Both flags are cleared here whether or not the snap happened, which is what lets
-                // Update start the next step.
+                transform.position = finalPosition;                 // el personaje toma la posicion final de tipo Vector3.
+                // Both flags are cleared here, which is what lets Update start the next step.
                 moving = false;      //Independientemente del caso anterior, le decimos al personaje que esta en reposo 
                 canMove = true;     // y que puede moverse
 

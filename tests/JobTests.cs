@@ -70,6 +70,14 @@ public class JobTests : IDisposable
 
         Step("Horizontal", 1);
         Assert.Equal(new Vector3(1, 0, 0), player.transform.position);
+
+        Load(1, "P..#");
+        player = Find<playerMovement>();
+        Input.SetAxis("Horizontal", 1);
+        Frames(1.5f);
+        Input.SetAxis("Horizontal", 0);
+        Frames(.6f);
+        Assert.Equal(new Vector3(2, 0, 0), player.transform.position);
     }
 
     [Fact]
@@ -84,12 +92,13 @@ public class JobTests : IDisposable
         Assert.True(player.charAnimator.GetBool("dragging"));
 
         Step("Horizontal", 1);
-        Assert.Equal(2, player.transform.position.x, 1);
-        Assert.Equal(3, block.transform.position.x, 1);
+        Step("Horizontal", 1);
+        Assert.Equal(new Vector3(3, 0, 0), player.transform.position);
+        Assert.Equal(4, block.transform.position.x, 1);
 
         Jump();
         Assert.Null(block.transform.parent);
-        Assert.Equal(3, block.transform.position.x, 1);
+        Assert.Equal(4, block.transform.position.x, 1);
         Assert.Equal(player.transform.position.x + 1, player.eastCheck.transform.position.x, 3);
         Assert.False(player.NECheck.activeSelf);
         Assert.False(player.charAnimator.GetBool("dragging"));
@@ -109,27 +118,35 @@ public class JobTests : IDisposable
         Assert.Equal(start, player.transform.position);
     }
 
-    [Fact]
-    public void PatrolWalksWestToAWallThenTurnsBackEast()
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void PatrolWalksWestToAWallThenTurnsBackEast(float heldAxis)
     {
         Load(1, "#..H.#");
         var enemy = Find<enemy1Move>();
+        Input.SetAxis("Vertical", heldAxis);
         float west = enemy.transform.position.x;
         for (int i = 0; i < 100; i++)
         {
             Engine.Frame();
             west = Math.Min(west, enemy.transform.position.x);
         }
-        Assert.Equal(1, west, 3);
+        Input.SetAxis("Vertical", 0);
+        Assert.Equal(1, west);
         Assert.True(enemy.transform.position.x > 1.5f);
     }
 
-    [Fact]
-    public void WatchTurnsAwayFromThePlayerAndWalksUntilAWall()
+    [Theory]
+    [InlineData(0)]
+    [InlineData(-1)]
+    public void WatchTurnsAwayFromThePlayerAndWalksUntilAWall(float heldAxis)
     {
         Load(1, "#P.4..#");
         var enemy = Find<enemy2Move>();
+        Input.SetAxis("Horizontal", heldAxis);
         Frames(1.5f);
+        Input.SetAxis("Horizontal", 0);
         Assert.Equal(new Vector3(5, 0, 0), enemy.transform.position);
         Assert.Equal(1, enemy.Avatar.transform.TransformDirection(Vector3.forward).x, 3);
         Assert.False(enemy.charAnimator.GetBool("moving"));
