@@ -66,9 +66,9 @@ public class alphaEffect : MonoBehaviour
                                             );
             levelInfo.color = new Color32(
 
-                                            (byte)255,
-                                            (byte)255,
-                                            (byte)255,
+                                            255,
+                                            255,
+                                            255,
                                             (byte)alphaValue
                                            );
             yield return new WaitForSeconds(.2f);
